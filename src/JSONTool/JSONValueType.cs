@@ -1,0 +1,9 @@
+using System;
+
+namespace JSONTool
+{
+    public enum JSONValueType
+    {
+        String, Number, Object, Array, Boolean, Null
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "Data", menuName = "ScriptableObjects/QuestionDescriptionData", order = 2)]
+public class QuestionDescriptionData : ScriptableObject
+{
+    [SerializeField]
+    public List<QuestionStruct> QuestionList;
+
+}
