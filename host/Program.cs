@@ -271,7 +271,7 @@ public class Host
         GameObject screen = Make(name, null);
         if (text != null)
         {
-            MakeText(name, screen, text);
+            screen.AddComponent<TextMeshPro>().text = text;
         }
         mScreens.Add(screen);
         return screen;
@@ -279,7 +279,7 @@ public class Host
 
     private static TextMeshPro MakeText(string name, GameObject parent, string text)
     {
-        TextMeshPro textMesh = (parent.name == name ? parent : Make(name, parent)).AddComponent<TextMeshPro>();
+        TextMeshPro textMesh = Make(name, parent).AddComponent<TextMeshPro>();
         textMesh.text = text;
         return textMesh;
     }
