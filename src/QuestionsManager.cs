@@ -85,6 +85,7 @@ public class QuestionsManager : MonoBehaviour
         int goodCard = Random.Range(0, 2);
         AnswerCards[goodCard].SetAnswer(answer.Good, true);
         AnswerCards[1 - goodCard].SetAnswer(answer.Bad, false);
+        ShowCards(2);
     }
 
     void ShowCards(int count)
